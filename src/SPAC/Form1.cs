@@ -237,7 +237,7 @@ namespace SPAC
         {
             try
             {
-                if (sender.sck.Connected && sender.sck.IsBound)
+                if (sender.sck.Connected)
                 {
                     
                     //Append an \r\n to the command string and convert to bytes
@@ -412,7 +412,7 @@ namespace SPAC
 
         private void ConnectToSA_button1_Click(object sender, EventArgs e)
         {
-            sa.ConnectToSA();
+            ConnectToSA();
         }
 
         private void StartInstrumentInterface_button1_Click(object sender, EventArgs e)

@@ -144,6 +144,7 @@ namespace SPAC
         {
             sentcmd = c;
             response = "";
+            bMiM3LocateTracker = false;
             string valS = "";
 
             if (GetActionString(c, "EXE", ref valS) && (valS.Length > 0))
