@@ -35,6 +35,10 @@ namespace SPAC
         /// </summary>
         private void ReceiveCallback(IAsyncResult ar)
         {
+            // what comes at once waits until the listener has handed this client on
+            lock (Listener.handOver)
+            {
+            }
             try
             {
                 int received = sck.EndReceive(ar);
@@ -64,6 +68,9 @@ namespace SPAC
                 sck.EndSend(ar);
             }
             catch (SocketException)
+            {
+            }
+            catch (ObjectDisposedException)     // the client left before the answer was sent
             {
             }
         }

@@ -12,6 +12,9 @@ namespace SPAC
         private Socket sck;
         private int port;
 
+        // held while SocketAccepted hands a socket on, so that its client raises no event before its owner has it
+        internal static readonly object handOver = new object();
+
         /// <summary>
         ///     Delegate <c>SocketAcceptedHandler</c> is called with the socket of each accepted connection.
         /// </summary>
@@ -38,7 +41,10 @@ namespace SPAC
         {
             Socket accepted = sck.EndAccept(ar);
             sck.BeginAccept(AcceptedCallback, null);
-            SocketAccepted?.Invoke(accepted);
+            lock (handOver)
+            {
+                SocketAccepted?.Invoke(accepted);
+            }
         }
     }
 }
