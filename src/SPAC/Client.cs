@@ -30,8 +30,8 @@ namespace SPAC
         }
 
         /// <summary>
-        ///     Method <c>ReceiveCallback</c> hands on the bytes received, or closes the socket when
-        ///     the peer closed it or it failed.
+        ///     Method <c>ReceiveCallback</c> hands on the bytes received; when the peer closed the
+        ///     socket or it failed, raises Disconnected and closes it.
         /// </summary>
         private void ReceiveCallback(IAsyncResult ar)
         {
@@ -54,8 +54,8 @@ namespace SPAC
             catch (SocketException)
             {
             }
-            sck.Close();
             Disconnected?.Invoke(this);
+            sck.Close();
         }
 
         /// <summary>
