@@ -104,7 +104,7 @@ namespace SPAC
 
                 sa.VerifyInstrumentConnection(ss, ref InstConnected);
 
-                if(InstConnected)
+                if(InstConnected && response != "EMP")
                 {
                     response = "R";
                 }

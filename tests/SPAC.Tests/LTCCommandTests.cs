@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using SPAC;
@@ -54,7 +55,7 @@ public class LTCCommandTests
     }
 
     [Fact]
-    public async Task ClerIsAnErrorWithoutSAAndReadyWithTheInstrument()
+    public async Task ClerIsAnErrorWithoutSAReadyWithTheInstrumentAndBusyWhileAPlanRuns()
     {
         Assert.Equal("ERR -300", await Run(new LTCCommand_CLER(), "!CLER", new SPACSA()));
 
@@ -62,6 +63,10 @@ public class LTCCommandTests
         ss.iip.runInSimulation = true;
         sa.StartInstrumentInterface(ss);
         Assert.Equal("R", await Run(new LTCCommand_CLER(), "!CLER", sa));
+
+        // the stand-in's last step reads as still executing, as SA's does while a measurement plan runs
+        typeof(SpatialAnalyzerSDK.SpatialAnalyzerSDKClass).GetField("stepResult", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(sa, (int)SPACSA.MPStatus.InProgress);
+        Assert.Equal("EMP", await Run(new LTCCommand_CLER(), "!CLER", sa));
     }
 
     [Fact]

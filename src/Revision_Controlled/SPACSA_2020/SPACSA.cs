@@ -250,6 +250,7 @@ namespace SPAC
         public bool MakeACollectionInstrumentRefList_ByType(string coll, ref List<string> instIdList)
         {
             SetStep("Make a Collection Instrument Reference List");
+            SetStringArg("Collection", coll);
             bool success = ExecuteStep();
             if (success)
             {
@@ -309,11 +310,11 @@ namespace SPAC
             // Make a Collection Object Reference List
             List<string> oLst = new List<string>();
             conl.GetStringList(ref oLst);
+            SetStep("Transform Objects by Delta (World Transform Operator)");
             MakeRefObjectList(oLst, ref collObjList);
             SetCollectionObjectNameRefListArg("Objects to Transform", ref collObjList);
 
             // execute 
-            SetStep("Transform Objects by Delta (World Transform Operator)");
             double scale = 1;
             SetWorldTransformArg(T, scale);
             return ExecuteStep();
