@@ -95,7 +95,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     GetCollectionObjectRefListFromSA(ref strList);
                 }
@@ -143,7 +143,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     GetBoolArg("Connected?", ref instConnected);
                 }
@@ -267,7 +267,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     Array resultCollInstArray = (Array)resultCollInstRefList;
                     for (int i = resultCollInstArray.GetLowerBound(0); i <= resultCollInstArray.GetUpperBound(0); i++)
@@ -291,7 +291,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     Array resultCollObjectArray = (Array)resultCollObjectRefList;
                     for (int i = resultCollObjectArray.GetLowerBound(0); i <= resultCollObjectArray.GetUpperBound(0); i++)
@@ -350,7 +350,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     Array m = (Array)xformObj;
                     T.T = (double[,])m;
@@ -366,7 +366,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     Array m = (Array)xformObj;
                     T.T = (double[,])m;
@@ -383,7 +383,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     Array m = (Array)xformObj;
                     T.T = (double[,])m;
@@ -460,7 +460,7 @@ namespace SPAC
                 {
                     int stepResultVal = 0;
                     GetMPStepResult(ref stepResultVal);
-                    if (stepResultVal == 2)
+                    if (stepResultVal == (int)MPStatus.DoneSuccess)
                     {
                         GetDoubleArg("X", ref xyz.x);
                         GetDoubleArg("Y", ref xyz.y);
@@ -546,7 +546,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     GetIntegerArg("Total Vectors", ref ss.VG.totVectors);
                     GetIntegerArg("Vectors In Tolerance", ref ss.VG.numVectorsInTol);
@@ -632,7 +632,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     success = GetTransformInWorkingFromSA(ref T);
                 }
@@ -652,7 +652,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     GetStringArg("Resultant String", ref ss.SAVersion);
                 }
@@ -760,7 +760,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     GetColInstIdxFromSA(ref inst);
                 }
@@ -775,7 +775,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     GetIntegerArg("Total Count", ref nColl);
                 }
@@ -791,7 +791,7 @@ namespace SPAC
             {
                 int stepResultVal = 0;
                 GetMPStepResult(ref stepResultVal);
-                if (stepResultVal == 2)
+                if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
                     GetCollectionNameArg("Resultant Name", ref sCollName);
                 }
