@@ -352,8 +352,7 @@ namespace SPAC
                 GetMPStepResult(ref stepResultVal);
                 if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
-                    Array m = (Array)xformObj;
-                    T.T = (double[,])m;
+                    T.T = (double[,])xformObj;
                 }
             }
             return success;
@@ -368,8 +367,7 @@ namespace SPAC
                 GetMPStepResult(ref stepResultVal);
                 if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
-                    Array m = (Array)xformObj;
-                    T.T = (double[,])m;
+                    T.T = (double[,])xformObj;
                 }
             }
             return success;
@@ -385,8 +383,7 @@ namespace SPAC
                 GetMPStepResult(ref stepResultVal);
                 if (stepResultVal == (int)MPStatus.DoneSuccess)
                 {
-                    Array m = (Array)xformObj;
-                    T.T = (double[,])m;
+                    T.T = (double[,])xformObj;
                 }
             }
             return success;
@@ -503,21 +500,21 @@ namespace SPAC
 
         private void MakeRefObjectList(List<string> sLst, ref object vObjList)
         {
-            object sList = new ArrayList();
+            ArrayList sList = new ArrayList();
             foreach (string s in sLst)
             {
-                ((ArrayList)sList).Add(s);
+                sList.Add(s);
             }
-            vObjList = new VariantWrapper(((ArrayList)sList).ToArray());
+            vObjList = new VariantWrapper(sList.ToArray());
         }
         private void MakeInstList(List<string> iLst, ref object vInstList)
         {
-            object sList = new ArrayList();
+            ArrayList sList = new ArrayList();
             foreach (string s in iLst)
             {
-                ((ArrayList)sList).Add(s);
+                sList.Add(s);
             }
-            vInstList = new VariantWrapper(((ArrayList)sList).ToArray());
+            vInstList = new VariantWrapper(sList.ToArray());
         }
 
         public bool MakeQuickReport(SPACSettings ss)
