@@ -199,7 +199,7 @@ namespace SPAC
                         {
                             // ack ltc client that message received and this task is running
                             bCMD = true;
-                            ResponsedToLTC(msg, "ACK 300", sender);
+                            ResponseToLTC(msg, "ACK 300", sender);
                         }
                         sa.bRunning = true;
                         try
@@ -220,7 +220,7 @@ namespace SPAC
             }
             if (!bCMD)
             {
-                ResponsedToLTC(msg, response_msg, sender);
+                ResponseToLTC(msg, response_msg, sender);
             }
             else
             {
@@ -233,7 +233,7 @@ namespace SPAC
         /// <param name="msg">received message</param>
         /// <param name="response_msg">response to be sent back to LTC</param>
         /// <param name="sender">LTC client</param>
-        private void ResponsedToLTC(string msg, string response_msg, Client sender)
+        private void ResponseToLTC(string msg, string response_msg, Client sender)
         {
             try
             {

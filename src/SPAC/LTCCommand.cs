@@ -125,7 +125,7 @@ namespace SPAC
         private SA_CollObjectName measptgrp;    // Measured group Coll and Name
         private SA_CollObjectName nomFrameName; // Nominal Coll and Name
         private SA_CollObjectName measFrameName;// Moved Coll and Name
-        private bool bMiM3LocateTracker;
+        private bool bM1M3LocateTracker;
 
         public LTCCommand_CMD()
         {
@@ -144,7 +144,7 @@ namespace SPAC
         {
             sentcmd = c;
             response = "";
-            bMiM3LocateTracker = false;
+            bM1M3LocateTracker = false;
             string valS = "";
 
             if (GetActionString(c, "EXE", ref valS) && (valS.Length > 0))
@@ -174,7 +174,7 @@ namespace SPAC
 
                     if (successful && nomptgrp.GetObjName().Contains("M1M3"))
                     {
-                        bMiM3LocateTracker = true;
+                        bM1M3LocateTracker = true;
                     }
 
                     if (successful)
@@ -246,7 +246,7 @@ namespace SPAC
             
             if(successful)
             {
-                if (bMiM3LocateTracker)
+                if (bM1M3LocateTracker)
                 {
                     successful = sa.TransformInstrumentByDelta(ss, tr);
                 }

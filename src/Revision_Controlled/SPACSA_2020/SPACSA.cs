@@ -727,14 +727,14 @@ namespace SPAC
         public bool GetLastObjectInCollection(SPACSettings ss, SA_Type t, ref SA_CollObjectName measptgrp)
         {
 
-            List<string> windows = new List<string>();
+            List<string> objNames = new List<string>();
 
-            bool success = MakeACollectionObjectNameRefList_ByType(measptgrp.GetCollName(), t, ref windows);
+            bool success = MakeACollectionObjectNameRefList_ByType(measptgrp.GetCollName(), t, ref objNames);
             if (success)
             {
-                if (windows.Count > 0)
+                if (objNames.Count > 0)
                 {
-                    measptgrp.SetCollObjectNameType(windows.ElementAt(windows.Count - 1));
+                    measptgrp.SetCollObjectNameType(objNames.ElementAt(objNames.Count - 1));
                 }
             }
             return success;
