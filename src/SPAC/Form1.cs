@@ -553,9 +553,9 @@ namespace SPAC
         private void onlyNumeric(KeyPressEventArgs e)
         {
             // make sure we have a number
-            if ((!char.IsNumber(e.KeyChar)) && (e.KeyChar != (char)46) && e.KeyChar != (char)45)
+            if ((!char.IsNumber(e.KeyChar)) && (e.KeyChar != '.') && e.KeyChar != '-')
             {
-                e.Handled = (e.KeyChar == (char)8) ? (false) : (true);
+                e.Handled = (e.KeyChar == '\b') ? (false) : (true);
             }
         }
 
@@ -564,7 +564,7 @@ namespace SPAC
             // make sure we have unsigned integer
             if (!char.IsNumber(e.KeyChar))
             {
-                e.Handled = (e.KeyChar == (char)8) ? (false) : (true);
+                e.Handled = (e.KeyChar == '\b') ? (false) : (true);
             }
         }
  
